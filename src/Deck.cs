@@ -107,14 +107,18 @@ public class Deck : MonoBehaviour
     {
         if (this.cardDeck.Count == 0)
         {
+            this.reshuffle();
+        }
+        if (this.cardDeck.Count == 0)
+        {
             Debug.Log("No cards left to draw.");
             return null;
         }
         else 
         {
             Card card = this.cardDeck.Pop();
-            // Taking the last card at once moves every discarded card back into the stack, so null
-            // is returned only when both piles are empty.
+            // Taking the last card at once moves every discarded card back into the stack, and an
+            // empty stack takes them back above, so null is returned only when both piles are empty.
             if (this.cardDeck.Count == 0)
             {
                 this.reshuffle();

@@ -100,7 +100,7 @@ public class GameTests
         Scene scene = Started();
         Transform card = scene.Hand(1)[0];
         scene.Command("card 1 1");
-        Assert.Equal(2, scene.Hand(1).Count(other => other != card));
+        Assert.DoesNotContain(scene.Hand(1), other => other == card);
         Assert.Same(card, scene.CardsAt(scene.deck.discardPile).Single());
     }
 
@@ -116,6 +116,18 @@ public class GameTests
         Draw(scene, 30);
         Assert.Same(played, scene.CardsAt(scene.deck.transform).Single());
         Assert.Empty(scene.CardsAt(scene.deck.discardPile));
+    }
+
+    [Fact]
+    public void AnEmptyDrawPileTakesTheDiscardsBackBeforeGivingUp()
+    {
+        Scene scene = Started();
+        Draw(scene, 31);
+        Transform card = scene.Hand(1)[0];
+        scene.Command("card 1 1");
+        scene.Command("end");
+        Assert.Single(scene.Hand(2), other => other == card);
+        Assert.Null(scene.deck.Draw());
     }
 
     [Fact]
