@@ -43,14 +43,15 @@ public class Player : MonoBehaviour
         if (card != null)
         {
             this.hand.AddCard(card);
-            // A listener is added on every draw, so a card that comes back from the discard calls
-            // this player once per time it was drawn.
+            // The listener goes again when the card is played, so a card calls only the player
+            // whose hand holds it.
             card.clickCard.AddListener(OnClickCard);
         }
     }
 
     private void OnClickCard(Card card)
     {
+        card.clickCard.RemoveListener(OnClickCard);
         this.controller.PlayCards(card, this.hand);
     }
 

@@ -131,6 +131,20 @@ public class GameTests
     }
 
     [Fact]
+    public void APlayedCardIsDiscardedOnce()
+    {
+        Scene scene = Started();
+        Transform card = scene.Hand(1)[0];
+        scene.Command("card 1 1");
+        scene.Click(card.gameObject); // again, on the discard pile
+        Draw(scene, 32);
+        Assert.Null(scene.deck.Draw());
+        scene.Click(card.gameObject); // back in the hand
+        Assert.Same(card, scene.deck.Draw().transform);
+        Assert.Null(scene.deck.Draw());
+    }
+
+    [Fact]
     public void HandsAreCentredAndPilesLaidInRowsOfFour()
     {
         Scene scene = Started();
