@@ -11,7 +11,7 @@ public class Scene
 {
     public const string USAGE = "Commands: roll, end, die N (1 to 6), card P N (the Nth card from the left in player P's hand), quit\n";
 
-    public readonly List<GameObject> objects = new List<GameObject>();
+    private readonly List<GameObject> objects = new List<GameObject>();
 
     public readonly Controller controller;
 
@@ -165,7 +165,7 @@ public class Scene
         return string.Join(", ", dice.Select(die => die.gameObject.name + " " + die.GetComponent<TextMeshProUGUI>().text));
     }
 
-    public string Screen()
+    private string Screen()
     {
         StringBuilder screen = new StringBuilder(this.controller.indicator.text + "\n");
         foreach (Player player in this.players)

@@ -92,7 +92,7 @@ namespace UnityEngine
         // Calls the method of that name, private ones too, on each script of the object.
         public void SendMessage(string methodName)
         {
-            foreach (Component component in this.components.ToArray())
+            foreach (Component component in this.components)
             {
                 MethodInfo method = component.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
                 method?.Invoke(component, null);

@@ -25,7 +25,7 @@ public class GameTests
 
     private static void AssertHand(Scene scene, int player, bool open)
     {
-        Assert.All(scene.Hand(player), card => Assert.Equal(open, card.GetComponent<Collider2D>().enabled && Scene.Face(card) != "back"));
+        Assert.All(scene.Hand(player), card => Assert.Equal((open, open), (card.GetComponent<Collider2D>().enabled, Scene.Face(card) != "back")));
         Assert.Equal(open ? 1f : 0.2f, scene.players[player - 1].hand.CARD_WIDTH);
     }
 
