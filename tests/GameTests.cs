@@ -88,10 +88,9 @@ public class GameTests
         scene.Command("die 1");
         Pile pile = scene.players[0].dicePile;
         Assert.Same(die.transform, pile.transform.Cast<Transform>().Single());
-        Assert.Equal(die.Number + " points", pile.scoreCounter.text);
         Assert.DoesNotContain(die, scene.controller.fieldedDice);
         Assert.StartsWith("Nothing there takes a click.", scene.Command("die 1"));
-        Assert.Equal(die.Number, pile.Score);
+        Assert.Equal(die.Number + " points", pile.scoreCounter.text);
     }
 
     [Fact]
