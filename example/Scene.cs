@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class Scene
 {
-    public const string USAGE = "Commands: roll, end, die N (1 to 6), card P N (the Nth card from the left in player P's hand), quit\n";
+    private const string USAGE = "Commands: roll, end, die N (1 to 6), card P N (the Nth card from the left in player P's hand), quit\n";
 
     private readonly List<GameObject> objects = new List<GameObject>();
 
