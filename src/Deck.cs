@@ -71,13 +71,13 @@ public class Deck : MonoBehaviour
     void Awake()
     {
         // USING LOOPS OVER LIST / CUSTOM SPECIFICLY
-        foreach (string suit in CARD)
+        foreach (string type in CARD)
         {
             // INSTANTIATION
             // CREATING NEW COPIES
             // STORE IN VARIABLE WHEN CLONING TO REFER TO LATER
             Card clonedCard = Instantiate(this.cardPrefab, this.transform).GetComponent<Card>();
-            clonedCard.SetCard(suit);
+            clonedCard.SetCard(type);
             clonedCard.ShowFace(false);
             this.cardDiscard.Add(clonedCard);
         }
