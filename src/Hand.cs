@@ -39,7 +39,7 @@ public class Hand : MonoBehaviour
         }
     }
 
-    public void HideCards(bool onoff)
+    public void ShowCards(bool onoff)
     {
         foreach (Card card in this.cards)
         {

@@ -76,7 +76,7 @@ public class Player : MonoBehaviour
         // The width and faces change halfway through the animation, while the hand is out of view.
         yield return new WaitForSeconds(animHalfTimer);
         this.hand.CARD_WIDTH = this.foldedCardWidth;
-        this.hand.HideCards(false);
+        this.hand.ShowCards(false);
     }
 
     public void FrontAndCenter()
@@ -89,6 +89,6 @@ public class Player : MonoBehaviour
     {
         yield return new WaitForSeconds(animHalfTimer);
         this.hand.CARD_WIDTH = this.openCardWidth;
-        this.hand.HideCards(true);
+        this.hand.ShowCards(true);
     }
 }
